@@ -75,17 +75,17 @@ public class SkyboxGradient : MonoBehaviour {
 	public virtual void UpdateSkybox() 
 	{
 		horizon = MultiColorLerp (.5f);
-		float dx, dy, dySqr, hypotenuse, angle;
+		float dx, dy, dxSqr, hypotenuse, angle;
 		float top = CENTER + .25f;
 		float topSqr = top * top;
 		Color color;
 		for (int x = 0; x <= CENTER; x++) {
 			dx = x - CENTER;
-			dySqr = dx * dx;
+			dxSqr = dx * dx;
 			int x2 = SIZE - x - 1;
 			for (int z = 0; z < SIZE; z++) {
 				dy = z - CENTER;
-				hypotenuse = Mathf.Sqrt (dySqr + topSqr + dy * dy);
+				hypotenuse = Mathf.Sqrt (dxSqr + topSqr + dy * dy);
 				angle = Mathf.Acos (dy / hypotenuse);
 				color = MultiColorLerp (angle / Mathf.PI);
 				side.SetPixel (x, z, color);
