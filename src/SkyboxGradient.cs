@@ -109,7 +109,7 @@ public class SkyboxGradient : MonoBehaviour {
 	
 	public virtual void makePNG(string name, Texture2D tex) {
 		byte[] _bytes = tex.EncodeToPNG();
-		System.IO.FileStream file = new System.IO.FileStream(Application.dataPath + "/../" + name + ".png", System.IO.FileMode.OpenOrCreate);
+		FileStream file = new FileStream(Application.dataPath + "/../" + name + ".png", FileMode.OpenOrCreate);
 		file.Write(_bytes, 0, _bytes.Length);
 		file.Close();
 	}
