@@ -7,7 +7,7 @@ public class ColorStop
 	[Range (-1, 1)]
 	public float curve;
 	[Range (0, 1)]
-	public float stop  ;
+	public float stop;
 	public Color color;
 }
 
